@@ -94,6 +94,7 @@ public class GunSwipe : MonoBehaviour {
 		if (currentGun < transform.childCount-1) {
 			currentGun++;
 			clpos=currentGun;
+			once=false;
 			closest = transform.GetChild (clpos).position.x;
 			if(currentGun==transform.childCount-1){
 				nextButton.SetActive(false);
@@ -107,6 +108,7 @@ public class GunSwipe : MonoBehaviour {
 		if (currentGun >0) {
 			currentGun--;
 			clpos=currentGun;
+			once=false;
 			closest = transform.GetChild (clpos).position.x;
 			if(currentGun<transform.childCount-1){
 				nextButton.SetActive(true);
