@@ -10,7 +10,7 @@ public static class Game {
 	public static UIScript ui;
 	static (string, int, float, int, float)[] guns = { ("Pistol", 0, 8, 10, 0.2f), ("Shotgun", 50, 11, 6, 0.35f), ("Rifle", 150, 7, 25, 0.1f) };
 	static List<GameObject> panels;
-	static List<(GameObject g, Action a)> buttons;
+	static List<(GameObject g, MonoBehaviour t)> buttons;
 	static GameObject res, smoke, burst, gained, collected, shell, beam;
 
 	public static void Main () {
@@ -33,22 +33,12 @@ public static class Game {
 			case "wait": Frames (int.Parse (w[1])); break;
 			case "click":
 				var b = buttons.FirstOrDefault (x => x.g.name == w[1] && x.g.activeInHierarchy);
-				if (b.a == null) return "no button " + w[1] + " on the screen";
-				b.a ();
+				if (!b.g) return "no button " + w[1] + " on the screen";
+				Engine.Call (b.t, w[1]);
 				Frames (2);
 				break;
-			case "swipe":
-				TouchPad.dontMess = true;
-				CrossPlatformInputManager.SetAxis ("GunSwipe", float.Parse (w[1]));
-				Frames (int.Parse (w[2]));
-				TouchPad.dontMess = false;
-				CrossPlatformInputManager.SetAxis ("GunSwipe", 0);
-				break;
-			case "fire":
-				CrossPlatformInputManager.SetAxis ("fire", 1);
-				Frames (int.Parse (w[1]));
-				CrossPlatformInputManager.SetAxis ("fire", 0);
-				break;
+			case "swipe": Axis ("GunSwipe", float.Parse (w[1]), int.Parse (w[2])); break;
+			case "fire": Axis ("fire", 1, int.Parse (w[1])); break;
 			case "record":
 				var s = Camera.main.gameObject.AddComponent<takeScreenshot> ();
 				Frames (int.Parse (w[1]));
@@ -62,7 +52,15 @@ public static class Game {
 		return Line ();
 	}
 
-	public static void Frames (int n, bool finger = false) {
+	static void Axis (string a, float v, int n) {
+		TouchPad.dontMess = a == "GunSwipe";
+		CrossPlatformInputManager.SetAxis (a, v);
+		Frames (n);
+		CrossPlatformInputManager.SetAxis (a, 0);
+		TouchPad.dontMess = false;
+	}
+
+	static void Frames (int n, bool finger = false) {
 		for (int i = 0; i < n; i++) {
 			Input.anyKey = finger;
 			Input.anyKeyDown = finger && i == 0;
@@ -107,7 +105,7 @@ public static class Game {
 
 	static GameObject Button (string n, GameObject p, MonoBehaviour target) {
 		var g = Go (n, p);
-		buttons.Add ((g, (Action)Delegate.CreateDelegate (typeof (Action), target, n)));
+		buttons.Add ((g, target));
 		return g;
 	}
 
@@ -159,7 +157,7 @@ public static class Game {
 
 	static void Build () {
 		panels = new List<GameObject> ();
-		buttons = new List<(GameObject, Action)> ();
+		buttons = new List<(GameObject, MonoBehaviour)> ();
 		res = Go ("Resources");
 		res.SetActive (false);
 		smoke = Effect ("Smoke");

@@ -2,7 +2,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -163,7 +162,11 @@ namespace UnityEngine {
 		public static Action scene;
 		internal static void After (float s, MonoBehaviour b, Action a) { timers.Add ((Time.time + s, b, a)); }
 		internal static void Call (Object o, string m, params object[] a) {
-			o.GetType ().GetMethod (m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (o, a);
+			try {
+				o.GetType ().GetMethod (m, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke (o, a);
+			} catch (TargetInvocationException e) {
+				Console.Error.WriteLine (e.InnerException);
+			}
 		}
 		static List<T> All<T> () { return objs.SelectMany (o => o.comps.OfType<T> ()).ToList (); }
 		public static void Load () {

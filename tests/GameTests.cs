@@ -120,6 +120,8 @@ public class GameTests {
 		Object.Instantiate (lift, gun.position, Quaternion.identity);
 		Do ("wait 1");
 		Assert.True (Game.ui.Gun.GetComponent<Rigidbody2D> ().velocity.y > 7);
+		Until ("GameOver:");
+		Assert.Equal (Game.ui.Gun.GetComponent<Fire> ().coins, PlayerPrefs.GetInt ("Coins"));
 	}
 
 	[Fact]
@@ -170,6 +172,7 @@ public class GameTests {
 		Assert.StartsWith ("MainMenu:", Do ("click Pause", "click MainMenu"));
 		Assert.Equal (3, o.ToString ().Split ("Interstitial ad").Length - 1);
 		Assert.StartsWith ("GamePlay:", Do ("click Play", "wait 60"));
+		Assert.Same (Game.ui.Gun, Camera.main.GetComponent<FollowGun> ().Gun);
 	}
 
 	[Fact]
