@@ -63,7 +63,7 @@ public class Fire : MonoBehaviour {
 		maxY = transform.position.y;
 		body = GetComponent<Rigidbody2D> ();
 		ammoLeft = Maxammo;
-		body.centerOfMass =COM.position;
+		body.centerOfMass =transform.InverseTransformPoint (COM.position);
 		waitFire = fireRate;
 		coins=PlayerPrefs.GetInt("Coins",0);
 		if (!DummyGun) {

@@ -106,6 +106,8 @@ public class UIScript : MonoBehaviour {
 	public void MainMenu(){
 		Fire.spawners=null;
 		AdCallerScript.showInterstitial=true;
+		playGame.RemoveAllListeners ();
+		StartGame.RemoveAllListeners ();
 		Application.LoadLevel(Application.loadedLevel);
 		mainmenu = true;
 	}

@@ -166,6 +166,7 @@ namespace UnityEngine.Events {
 	public class UnityEvent {
 		List<UnityAction> l = new List<UnityAction> ();
 		public void AddListener (UnityAction a) { l.Add (a); }
+		public void RemoveAllListeners () { l.Clear (); }
 		public void Invoke () {
 			foreach (var a in l.ToList ()) if (!(a.Target is Object o) || o) a ();
 		}

@@ -133,6 +133,7 @@ namespace UnityEngine {
 			return t;
 		}
 		public void Rotate (float x, float y, float z) { la += z; }
+		public Vector3 InverseTransformPoint (Vector3 w) { return Rot (-rotation.a, w - position); }
 		static Vector3 Rot (float d, Vector3 v) {
 			double r = d * Math.PI / 180;
 			float c = (float)Math.Cos (r), s = (float)Math.Sin (r);
