@@ -117,7 +117,7 @@ namespace UnityEngine {
 		}
 		public Vector3 position {
 			get { return p ? p.position + Rot (p.rotation.a, localPosition) : localPosition; }
-			set { localPosition = p ? Rot (-p.rotation.a, value - p.position) : value; }
+			set { localPosition = p ? p.InverseTransformPoint (value) : value; }
 		}
 		public Quaternion rotation {
 			get { return Quaternion.Euler (new Vector3 (0, 0, (p ? p.rotation.a : 0) + la)); }
