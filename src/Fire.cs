@@ -39,7 +39,7 @@ public class Fire : MonoBehaviour {
 	const float offset = -0.4077365f;
 	[HideInInspector]
 	public int coins;
-	private bool oncce;
+	private bool once;
 	private Animator anim;
 	private float waitFire;
 	private bool isActive;
@@ -56,10 +56,10 @@ public class Fire : MonoBehaviour {
 			firePoint = transform.Find ("FirePoint");
 		}
 		mainCam = Camera.main;
-		Vector3 upperCorner = mainCam.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0));
-		xBoundRight = upperCorner.x-offset;
-		upperCorner = mainCam.ScreenToWorldPoint (new Vector3 (0, 0, 0));
-		xBoundLeft = upperCorner.x+offset;
+		Vector3 corner = mainCam.ScreenToWorldPoint (new Vector3 (Screen.width, 0, 0));
+		xBoundRight = corner.x-offset;
+		corner = mainCam.ScreenToWorldPoint (Vector3.zero);
+		xBoundLeft = corner.x+offset;
 		maxY = transform.position.y;
 		body = GetComponent<Rigidbody2D> ();
 		ammoLeft = Maxammo;
@@ -96,7 +96,7 @@ public class Fire : MonoBehaviour {
 	}
 	void Update(){
 		if (body.constraints == RigidbodyConstraints2D.FreezeAll && Input.anyKeyDown && !DummyGun) {
-			oncce = false;
+			once = false;
 			body.constraints = RigidbodyConstraints2D.None;
 		}
 		if (coinsText) {
@@ -113,9 +113,9 @@ public class Fire : MonoBehaviour {
 					transform.position = new Vector3 (xBoundRight, transform.position.y, transform.position.z);
 
 			}
-			if (!oncce && !DummyGun) {
-				if (transform.position.y < Camera.main.ScreenToWorldPoint (new Vector3 (0, 0, 0)).y) {
-					oncce = true;
+			if (!once && !DummyGun) {
+				if (transform.position.y < Camera.main.ScreenToWorldPoint (Vector3.zero).y) {
+					once = true;
 					GameOver ();
 				}
 			}
@@ -127,19 +127,19 @@ public class Fire : MonoBehaviour {
 		}
 		isActive = (Mathf.Abs(transform.position.x)<0.5f||!DummyGun);
 		if (isActive) {
-			string[] GT = name.Split ('_');
-			GunToLoad = GT [0];
+			string[] parts = name.Split ('_');
+			GunToLoad = parts [0];
 		}
 		if (((!DummyGun && Input.anyKey)||(DummyGun&&CrossPlatformInputManager.GetButton("fire"))) && waitFire > fireRate && ammoLeft > 0&&isActive) {
 			asource.PlayOneShot (GunShot);
 			anim.SetTrigger("fire");
 			anim.SetBool("firing",true);
 			Instantiate(Smoke,IPOS.transform.position,IPOS.transform.rotation);
-			GameObject GO = Instantiate (bulletShell,BINSPOS.transform.position,BINSPOS.transform.rotation)as GameObject;
-			GO.GetComponentInChildren<Rigidbody2D>().AddForce(BINSPOS.transform.right * 15f, ForceMode2D.Impulse);
-			GameObject FB=Instantiate(FireBurst,IPOS.transform.position,IPOS.transform.rotation) as GameObject;
-			GameObject beam=Instantiate(Beam,IPOS.transform.position,IPOS.transform.rotation) as GameObject;
-			Destroy(FB,0.1f);
+			GameObject shell = Instantiate (bulletShell,BINSPOS.transform.position,BINSPOS.transform.rotation);
+			shell.GetComponentInChildren<Rigidbody2D>().AddForce(BINSPOS.transform.right * 15f, ForceMode2D.Impulse);
+			GameObject burst=Instantiate(FireBurst,IPOS.transform.position,IPOS.transform.rotation);
+			GameObject beam=Instantiate(Beam,IPOS.transform.position,IPOS.transform.rotation);
+			Destroy(burst,0.1f);
 
 			beam.GetComponentInChildren<Rigidbody2D>().AddForce((-firePoint.right)*15f , ForceMode2D.Impulse);
 			ammoLeft--;
@@ -156,7 +156,7 @@ public class Fire : MonoBehaviour {
 			}else if(waitSpawn>0.7f){
 				waitSpawn=0;
 			}
-		} else if (!DummyGun && Input.anyKey && waitFire > fireRate && ammoLeft <= 0&&waitFire>fireRate) {
+		} else if (!DummyGun && Input.anyKey && waitFire > fireRate && ammoLeft <= 0) {
 			waitFire = 0;
 			if (NoAmmoPanel) {
 				NoAmmoPanel.SetActive (true);
@@ -173,36 +173,36 @@ public class Fire : MonoBehaviour {
 		FirePanel.SetActive (false);
 		NoAmmoPanel.SetActive (false);
 	}
-	void OnTriggerEnter2D(Collider2D colll){
-		if (colll.tag == "Bullet") {
-			Instantiate(BulletGained,colll.transform.position,Quaternion.identity);
+	void OnTriggerEnter2D(Collider2D other){
+		if (other.tag == "Bullet") {
+			Instantiate(BulletGained,other.transform.position,Quaternion.identity);
 			asource.PlayOneShot (Reload);
-			if (colll.transform.parent == null || colll.transform.parent.childCount > 1) {
-				Destroy (colll.gameObject);
+			if (other.transform.parent == null || other.transform.parent.childCount > 1) {
+				Destroy (other.gameObject);
 			} else {
-				Destroy (colll.transform.root.gameObject);
+				Destroy (other.transform.root.gameObject);
 			}
 			ammoLeft = Maxammo;
 		}
-		if (colll.tag == "Coins") {
-			Instantiate(CoinsCollets,colll.transform.position,Quaternion.identity);
+		if (other.tag == "Coins") {
+			Instantiate(CoinsCollets,other.transform.position,Quaternion.identity);
 			asource.PlayOneShot(CoinCollect);
-			if (colll.transform.parent == null || colll.transform.parent.childCount > 1) {
-				Destroy (colll.gameObject);
+			if (other.transform.parent == null || other.transform.parent.childCount > 1) {
+				Destroy (other.gameObject);
 			} else {
-				Destroy (colll.transform.root.gameObject);
+				Destroy (other.transform.root.gameObject);
 			}
 			coins++;
 		}
-		if (colll.tag == "Lift") {
+		if (other.tag == "Lift") {
 			body.velocity=new Vector2(body.velocity.x,0);
 			body.AddForce((Vector3.up*GunPower) , ForceMode2D.Impulse);
-			Destroy (colll.transform.root.gameObject);
+			Destroy (other.transform.root.gameObject);
 		}
 	}
 	void SpawnThings(){
-		foreach (Spawners SWLs in spawners) {
-			SWLs.Instante ();
+		foreach (Spawners spawner in spawners) {
+			spawner.Instante ();
 		}
 	}
 
