@@ -202,7 +202,7 @@ public class Fire : MonoBehaviour {
 	}
 	void SpawnThings(){
 		foreach (Spawners spawner in spawners) {
-			spawner.Instante ();
+			spawner.Spawn ();
 		}
 	}
 

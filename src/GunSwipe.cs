@@ -19,10 +19,10 @@ public class GunSwipe : MonoBehaviour {
 	void Start () {
 		gunPrices = new Hashtable ();
 		for (int i = 0; i < transform.childCount; i++) {
-			string[] nangetek = transform.GetChild (i).name.Split ('_');
-			gunPrices.Add (nangetek [0], int.Parse (nangetek [1]));
+			string[] parts = transform.GetChild (i).name.Split ('_');
+			gunPrices.Add (parts [0], int.Parse (parts [1]));
 			if (i == 0) {
-				PlayerPrefs.SetInt(nangetek[0],1);
+				PlayerPrefs.SetInt(parts[0],1);
 			}
 		}
 		clpos=PlayerPrefs.GetInt("SelectedGun",1000);

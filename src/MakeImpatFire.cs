@@ -10,11 +10,11 @@ public class MakeImpatFire : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {	
 	}
-	void OnTriggerEnter2D(Collider2D lider){
-		if (lider.tag == "Beam") {
-			Destroy (lider.transform.root.gameObject, 1f);
-		} else if(lider.tag=="Finish"){
-			Destroy(lider.transform.root.gameObject);
+	void OnTriggerEnter2D(Colother2D other){
+		if (other.tag == "Beam") {
+			Destroy (other.transform.root.gameObject, 1f);
+		} else if(other.tag=="Finish"){
+			Destroy(other.transform.root.gameObject);
 		}
 	}
 }

@@ -15,11 +15,11 @@ public class Spawners : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if ((transform.position.y - prevY) > 4f) {
-			Instante();
+			Spawn();
 			prevY = transform.position.y;
 		}
 	}
-	public void Instante(){
+	public void Spawn(){
 		int choice = Random.Range (0, 10);
 		GameObject tobe;
 		if (choice == 7) {
@@ -32,8 +32,7 @@ public class Spawners : MonoBehaviour {
 			tobe=null;
 		}
 		if (tobe != null) {
-			GameObject first=(GameObject)Instantiate (tobe, transform.position-new Vector3(0,0,-10), transform.rotation);
-			transform.position = transform.position + new Vector3 (0, 0, 0); 
+			Instantiate (tobe, transform.position-new Vector3(0,0,-10), transform.rotation);
 		}
 	}
 }

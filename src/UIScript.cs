@@ -85,16 +85,16 @@ public class UIScript : MonoBehaviour {
 	}
 
 	void StartGameNow(){
-		Gun=(GameObject)Instantiate (Resources.Load<GameObject>("Guns/"+Fire.GunToLoad),Vector3.zero, Quaternion.Euler (new Vector3 (0, 0, 90)));
-		Fire GScript = Gun.GetComponent<Fire> ();
-		for (int i = 0; i < GScript.Maxammo; i++) {
-			GameObject track = (GameObject)Instantiate (bulletTracer, bulletLeftParent.transform);
+		Gun=Instantiate (Resources.Load<GameObject>("Guns/"+Fire.GunToLoad),Vector3.zero, Quaternion.Euler (new Vector3 (0, 0, 90)));
+		Fire fire = Gun.GetComponent<Fire> ();
+		for (int i = 0; i < fire.Maxammo; i++) {
+			GameObject track = Instantiate (bulletTracer, bulletLeftParent.transform);
 			track.name=""+(i+1);
 		}
-		GScript.FirePanel = GFirePanel;
-		GScript.coinsText = coinsTextGaPlay;
-		GScript.NoAmmoPanel = GNoAmmoPanel;
-		GScript.uiController = this;
+		fire.FirePanel = GFirePanel;
+		fire.coinsText = coinsTextGaPlay;
+		fire.NoAmmoPanel = GNoAmmoPanel;
+		fire.uiController = this;
 		mainmenu=false;
 		pause = false;
 		gameover=false;
