@@ -10,7 +10,7 @@ public class MakeImpatFire : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {	
 	}
-	void OnTriggerEnter2D(Colother2D other){
+	void OnTriggerEnter2D(Collider2D other){
 		if (other.tag == "Beam") {
 			Destroy (other.transform.root.gameObject, 1f);
 		} else if(other.tag=="Finish"){
